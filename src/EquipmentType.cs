@@ -1,0 +1,10 @@
+/// <summary>
+/// Unity serializes enum fields as integers, so reordering remaps saved gear.
+/// </summary>
+public enum EquipmentType
+{
+    Armor,
+    MainHand,
+    OffHand,
+    Accessory,
+}
