@@ -19,11 +19,7 @@ public class Inventory : MonoBehaviour {
   
 
     void Update() {
-        // invFull is only ever set, never cleared, so once the first nine slots fill it stays
-        // true.
-        if (items[0] != null && items[1] != null && items[2] != null && items[3] != null && items[4] != null && items[5] != null && items[6] != null && items[7] != null && items[8] != null) {
-            invFull = true;
-        }
+        invFull = items[0] != null && items[1] != null && items[2] != null && items[3] != null && items[4] != null && items[5] != null && items[6] != null && items[7] != null && items[8] != null;
     }
 
     private void OnValidate() {
