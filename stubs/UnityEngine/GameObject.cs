@@ -43,6 +43,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            PlayerLoop.sceneChanged |= activeSelf != value;
             activeSelf = value;
         }
 
@@ -57,6 +58,7 @@ namespace UnityEngine
         {
             component.gameObject = this;
             components.Add(component);
+            PlayerLoop.sceneChanged = true;
         }
 
         public T GetComponent<T>()

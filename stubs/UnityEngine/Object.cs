@@ -73,17 +73,11 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new System.Collections.Generic.List<T>();
-            foreach (GameObject go in PlayerLoop.objects)
+            foreach (Component c in PlayerLoop.LiveComponents())
             {
-                if (go.activeInHierarchy)
+                if (c is T t)
                 {
-                    foreach (Component c in go.components)
-                    {
-                        if (c is T t)
-                        {
-                            found.Add(t);
-                        }
-                    }
+                    found.Add(t);
                 }
             }
             return found.ToArray();

@@ -33,6 +33,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
+        static readonly List<Component> live = new List<Component>();
+        internal static bool sceneChanged = true;
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static double time;
@@ -44,6 +46,7 @@ namespace UnityEngine
         public static void Reset(int seed)
         {
             objects.Clear();
+            sceneChanged = true;
             routines.Clear();
             destroyQueue.Clear();
             touching.Clear();
@@ -62,6 +65,28 @@ namespace UnityEngine
         public static void KeepAsPrefab(GameObject prefab)
         {
             prefab.isPrefab = true;
+            sceneChanged = true;
+        }
+
+        /// <summary>
+        /// The components of the objects active in the hierarchy, in creation order; gathered again
+        /// only after the scene has changed.
+        /// </summary>
+        internal static List<Component> LiveComponents()
+        {
+            if (sceneChanged)
+            {
+                live.Clear();
+                foreach (GameObject go in objects)
+                {
+                    if (go.activeInHierarchy)
+                    {
+                        live.AddRange(go.components);
+                    }
+                }
+                sceneChanged = false;
+            }
+            return live;
         }
 
         /// <summary>
@@ -116,7 +141,7 @@ namespace UnityEngine
                 }
             }
             destroyQueue.Clear();
-            objects.RemoveAll(go => go.isDestroyed);
+            sceneChanged |= objects.RemoveAll(go => go.isDestroyed) > 0;
         }
 
         static void SendToRunning(string message)

@@ -39,6 +39,7 @@ namespace UnityEngine
                 _parent.children.Remove(this);
             }
             _parent = parent;
+            PlayerLoop.sceneChanged = true;
             if (parent != null)
             {
                 parent.children.Add(this);
