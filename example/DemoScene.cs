@@ -42,7 +42,7 @@ public class DemoScene
         BuildUnits();
         Zone("Scene1", 0, 12, 8, 2);
         Zone("Scene2", 20, 22, 8, 2);
-        Zone("TriggerMap1", -20, 28, 6, 2);
+        Zone("TriggerMap1", 14, -2, 6, 2);
         Zone("TriggerMap2", 10, 9.5f, 4, 1);
         Zone("Sea", 26, 0, 4, 24);
         Pickup("Potion", "Potion1", 3, 3);
@@ -131,10 +131,10 @@ public class DemoScene
         {
             Enemy("Skeleton" + i, 13 + 2 * i, 36, warchiefSpots, false).SkelettonNormal = true;
         }
-        Transform[] spawnSpots = Spots("Spawn", -20, 42, -23, 44, -17, 44);
+        Transform[] spawnSpots = Spots("Spawn", 14, -16, 11, -18, 17, -18);
         for (int i = 1; i <= 15; i++)
         {
-            Enemy("Spawn" + i, -26 + 3 * ((i - 1) % 5), 40 + 3 * ((i - 1) / 5), spawnSpots, false).SkelettonNormal = true;
+            Enemy("Spawn" + i, 8 + 3 * ((i - 1) % 5), -14 - 3 * ((i - 1) / 5), spawnSpots, false).SkelettonNormal = true;
         }
 
         GameObject soldier = Make("Soldier", null, -10, -4);
@@ -150,9 +150,9 @@ public class DemoScene
                                     -14, -4, -16, 0, -14, 4, -10, 6, -6, 4, -6, 0, -8, -4, -10, -4);
         HealthBar(soldier).AddComponent<Health>();
         Make("Creature", null, -14, -7).AddComponent<FollowUnits>();
-        GameObject guard = Make("Guard", null, -20, -14);
+        GameObject guard = Make("Guard", null, 26, 14);
         Wire(guard.AddComponent<FriendlyNPC_AI>(), "AttackCD", Make("AttackCD", guard, 0, 0).AddComponent<Image>())
-            .MoveSpotsNPC = Spots("Guard", -22, -14, -18, -14, -20, -17);
+            .MoveSpotsNPC = Spots("Guard", 26, 14, 28, 14, 26, 16);
     }
 
     /// <summary>
@@ -200,7 +200,7 @@ public class DemoScene
     {
         GameObject zone = Make(tag, null, x, z);
         zone.tag = tag;
-        Box(zone, width, 1, depth, true);
+        Box(zone, width, 0.2f, depth, true);
     }
 
     /// <summary>
