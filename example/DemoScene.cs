@@ -35,6 +35,7 @@ public class DemoScene
         GameObject camera = Make("Main Camera", null, 0, -10);
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 8, -10);
+        camera.transform.LookAt(Vector3.zero);
         camera.AddComponent<Camera>();
         camera.AddComponent<PlayerFollow>();
         camera.AddComponent<CameraAudio>().SeaSound = Make("SeaSound", camera, 0, 0, false).AddComponent<AudioSource>();

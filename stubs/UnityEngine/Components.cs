@@ -28,16 +28,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-        internal override Component Clone()
-        {
-            var copy = (Animator)base.Clone();
-            foreach (KeyValuePair<string, object> p in parameters)
-            {
-                copy.parameters[p.Key] = p.Value;
-            }
-            return copy;
-        }
-
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
