@@ -88,7 +88,7 @@ public class Game
     string Press(string name, string number)
     {
         GameObject openPanel = DemoScene.Heroes.Select(h => Find("Canvas/" + h + "Panel")).FirstOrDefault(p => p.activeInHierarchy);
-        string panel = "Canvas/" + (openPanel == null ? "Carr" : openPanel.name.Replace("Panel", "")) + "Panel/";
+        string panel = "Canvas/" + (openPanel == null ? "CarrPanel" : openPanel.name) + "/";
         TutorialVoids tutorial = Find("Canvas/Tutorial").GetComponent<TutorialVoids>();
         string path = null;
         Action<GameObject> click = null;
