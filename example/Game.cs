@@ -15,6 +15,7 @@ using Object = UnityEngine.Object;
 public class Game
 {
     const float FrameTime = 0.02f;
+    const float TapTime = 0.1f;
     readonly DemoScene scene = new DemoScene();
     readonly EventSystem events;
 
@@ -64,8 +65,8 @@ public class Game
     }
 
     /// <summary>
-    /// One touch where the ground point (x, 0, z) shows through the main camera, for one frame; then
-    /// the finger lifts and one more frame runs.
+    /// One touch where the ground point (x, 0, z) shows through the main camera, held for 0.1 s as a
+    /// finger's tap is; then the finger lifts and one more frame runs.
     /// </summary>
     string Tap(float x, float z)
     {
@@ -75,7 +76,10 @@ public class Game
             return Invariant($"({x}, {z}) is not on the screen");
         }
         Input.SetTouches(new Vector2(point.x, point.y));
-        PlayerLoop.RunFrame(FrameTime);
+        for (int i = 0; i < Math.Round(TapTime / FrameTime); i++)
+        {
+            PlayerLoop.RunFrame(FrameTime);
+        }
         Input.SetTouches();
         PlayerLoop.RunFrame(FrameTime);
         return null;
@@ -183,7 +187,7 @@ public class Game
 
     /// <summary>
     /// The screen as text: time, leader and selection; the units with their health and markers; the
-    /// items lying in the world; what the UI canvas shows; the camera.
+    /// items lying in the world; what the UI canvas shows; the camera and the sounds that are on.
     /// </summary>
     public string Show()
     {
@@ -204,7 +208,8 @@ public class Game
         }
         ShowLeaves(Find("Canvas").transform, screen);
         Vector3 camera = Camera.main.transform.position;
-        screen.AppendLine(Invariant($"camera x {camera.x:F1} y {camera.y:F1} z {camera.z:F1}"));
+        string sounds = string.Concat(Object.FindObjectsOfType<AudioSource>().Select(s => " sound " + s.name));
+        screen.AppendLine(Invariant($"camera x {camera.x:F1} y {camera.y:F1} z {camera.z:F1}{sounds}"));
         return screen.ToString();
     }
 

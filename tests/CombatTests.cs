@@ -60,17 +60,18 @@ public class CombatTests : Play
     }
 
     [Fact]
-    public void AMoveOrderNearAnEnemySuspendsTheFightForThreeAndAHalfSeconds()
+    public void AMoveOrderInAFightSuspendsItForThreeAndAHalfSeconds()
     {
         UnitAI carr = Get<UnitAI>("Carr");
         Do("press stopfollow");
         WalkTo("Carr", 0, 18);
-        Do("wait 2");
+        Do("wait 3");
 
-        Do("tap 1 17");
+        Do("tap 0 14");
         Assert.True(carr.escapingCombat);
-        Do("wait 3.4");
+        Do("wait 3.3");
         Assert.True(carr.escapingCombat);
+        Assert.True(Position("Carr").z < 16);
         Do("wait 0.2");
         Assert.False(carr.escapingCombat);
     }

@@ -38,7 +38,8 @@ public class HeroTests : Play
         Vector3 stopped = Position("Carr");
         Do("wait 1");
 
-        Assert.InRange(Flat(stopped, new Vector3(0, 0, 6)), 0.9f, 1f);
+        // The camera follows Carr while the finger is down, so the touch lands a little beyond z 6.
+        Assert.InRange(Flat(stopped, new Vector3(0, 0, 6)), 0.9f, 1.01f);
         Assert.Equal(stopped.z, Position("Carr").z);
         Assert.False(Get<Animator>("Carr").GetBool("MoveAnim"));
     }
@@ -153,6 +154,7 @@ public class HeroTests : Play
     public void TheCameraFollowsTheLeaderAndTurnsRoundIt()
     {
         WalkTo("Carr", 0, 6);
+        Do("wait 1");
         Vector3 offset = Position("Main Camera") - Position("Carr");
         Assert.Equal(new Vector3(0, 8, -10).ToString(), offset.ToString());
 

@@ -57,8 +57,7 @@ public class StoryTests : Play
         Assert.False(Find("Canvas/DropTutorial1").activeSelf);
 
         WalkTo("Carr", 18, 7);
-        WalkTo("Carr", 26, 6);
-        Assert.True(Find("Main Camera/SeaSound").activeSelf);
+        Assert.Contains(" sound SeaSound", WalkTo("Carr", 26, 6));
     }
 
     [Fact]
