@@ -52,9 +52,6 @@ public class FollowMain : MonoBehaviour
 
     void Update()
     {
-        // selfObject is replaced every frame with the current leader, so the serialized value is
-        // only a placeholder.
-        selfObject = accessSwitchCharButton.CurrentMain;
         findMain();
         follow();
         Teleport();
@@ -85,7 +82,7 @@ public class FollowMain : MonoBehaviour
             regulateFollowing = true;
             movingElseWhere = false;
             stopFollow = false;
-            // Fetched from selfObject, which is the current leader, not this companion.
+            // Fetched from selfObject, this companion, so its own walk order ends where it lands.
             accessUnitAI.targetPosition = selfObject.transform.position;
         }
     }

@@ -61,7 +61,21 @@ public class HeroTests : Play
         Assert.True(Flat(Position("Maer"), Position("Carr")) > 16);
         Do("press stopfollow");
 
-        Assert.InRange(Flat(Position("Maer"), Position("Carr")), 1.4f, 1.5f);
+        Vector3 carr = Position("Carr");
+        Assert.InRange(Flat(Position("Maer"), carr + new Vector3(1, 0, -1)), 0, 0.05f);
+        Assert.InRange(Flat(Position("Sveinn"), carr + new Vector3(1, 0, 1)), 0, 0.05f);
+        Assert.InRange(Flat(Position("Ingvi"), carr + new Vector3(-1, 0, -1)), 0, 0.05f);
+    }
+
+    [Fact]
+    public void ACompanionSentFarAwayIsPutBesideTheWalkingLeaderAndStaysWithHim()
+    {
+        Do("wait 2.5", "tap 1.5 -1", "tap 18 9", "wait 4.5", "tap 0 3", "tap -2 10", "wait 6");
+
+        Assert.InRange(Flat(Position("Carr"), new Vector3(-2, 0, 10)), 0, 1.2f);
+        Assert.InRange(Flat(Position("Maer"), Position("Carr")), 1, 3.6f);
+        Do("wait 6");
+        Assert.InRange(Flat(Position("Maer"), Position("Carr")), 1, 3.6f);
     }
 
     [Fact]
