@@ -125,10 +125,11 @@ public class InstantiateItem : MonoBehaviour {
 
                 ItemToTransform = null;
                 ItemInstantiate = null;
-                // Swap state is cleared too, so a later swap cannot copy the dropped item back
-                // into the inventory.
+                // Swap state and selection are cleared too, so a later swap cannot copy the dropped
+                // item back into the inventory and the next drop finds the slot no longer selected.
                 x.swapPlaceHolder = null;
                 x.swapObject = null;
+                x.selectedSwap = false;
             }
         }
 

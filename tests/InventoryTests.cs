@@ -118,6 +118,12 @@ public class InventoryTests : Play
         Assert.Null(Carrs.items[0]);
         Assert.DoesNotContain("ui Slot0 ", screen);
         Assert.All(Enumerable.Range(1, 10), i => Assert.False(Find("Canvas/DropTutorial" + i).activeSelf));
+
+        Do("press drop", "press slot 6", "press slot 0", "press slot 0", "press drop");
+
+        Assert.Equal("", Errors);
+        Assert.Null(Carrs.items[0]);
+        Assert.Contains(Object.FindObjectsOfType<ItemHolder>(), i => i.name == "Potion(Clone)");
     }
 
     [Fact]
