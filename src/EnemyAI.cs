@@ -384,7 +384,6 @@ public class EnemyAI : MonoBehaviour
                 isChasing = true;
                 Patrolling = true;
                 transform.LookAt(MoveSpots[randomSpot].position);
-                EnemyAttackReady = true;
                 if (BearBody)
                 {
                     noticePlayerRange = 80;

@@ -146,7 +146,6 @@ public class FriendlyNPC_AI : MonoBehaviour
                 isChasing = true;
                 Patrolling = true;
                 transform.LookAt(MoveSpotsNPC[randomSpot].position);
-                NPCAttackReady = true;
             }
         }
         // Leaving attack range lets the chase resume.

@@ -60,6 +60,28 @@ public class CombatTests : Play
     }
 
     [Fact]
+    public void AfterAKillAnEnemyWaitsOutItsCooldownBeforeTheNextHit()
+    {
+        EnemyAI bear = Get<EnemyAI>("Bear");
+        Do("press ignore", "tap 0 18");
+        for (int i = 0; i < 200 && bear.EnemyAttackReady; i++)
+        {
+            Do("wait 0.1");
+        }
+        CarrsHealth.health = 1;
+        for (int i = 0; i < 50 && !CarrsHealth.isDeadPlayerHealth; i++)
+        {
+            Do("wait 0.1");
+        }
+        Health[] others = { Get<Health>("Maer/BarCanvas/Bar/HealthBar"), Get<Health>("Sveinn/BarCanvas/Bar/HealthBar"), Get<Health>("Ingvi/BarCanvas/Bar/HealthBar") };
+
+        Do("wait 3.7");
+        Assert.All(others, h => Assert.Equal(h.maxHealth, h.health));
+        Do("wait 0.6");
+        Assert.Contains(others, h => h.health < h.maxHealth);
+    }
+
+    [Fact]
     public void AMoveOrderInAFightSuspendsItForThreeAndAHalfSeconds()
     {
         UnitAI carr = Get<UnitAI>("Carr");
