@@ -113,10 +113,6 @@ public class QuickbarAction : MonoBehaviour {
 
 
     void Update() {
-          // Starts a new coroutine each frame, so the swirl effect is hidden within 3 seconds of
-          // being shown.
-          StartCoroutine("StopSwirl");
-
 
         accessMouseManager = MouseManagerObjectQuickbarActionScript.GetComponent<MouseManager>();
         // Rebinds to whichever of the four heroes is selected; with anything else selected, the

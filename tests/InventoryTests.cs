@@ -185,7 +185,7 @@ public class InventoryTests : Play
     {
         Health health = Get<Health>("Carr/BarCanvas/Bar/HealthBar");
         UnitAI carr = Get<UnitAI>("Carr");
-        Assert.Contains("ui Quick1 [Potion]", Do());
+        Assert.Contains("ui Quick1 [Potion]", Do("wait 3"));
         health.health = 500;
 
         string screen = Do("press quick 1");
@@ -194,6 +194,10 @@ public class InventoryTests : Play
         Assert.Null(Carrs.items[6]);
         Assert.True(Find("Carr/Swirl").activeSelf);
         Assert.Contains("ui Quick1 [EmptySlot]", screen);
+        Do("wait 2.9");
+        Assert.True(Find("Carr/Swirl").activeSelf);
+        Do("wait 0.2");
+        Assert.False(Find("Carr/Swirl").activeSelf);
 
         Do("press stopfollow");
         WalkOver("Carr", 3, 5);
@@ -213,6 +217,7 @@ public class InventoryTests : Play
 
         Assert.Equal("Potion", Name(Carrs.items[6]));
         Assert.Equal(1100, Get<Health>("Carr/BarCanvas/Bar/HealthBar").health);
+        Assert.False(Find("Carr/Swirl").activeSelf);
     }
 
     [Fact]
