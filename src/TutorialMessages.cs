@@ -53,6 +53,7 @@ public class TutorialMessages : MonoBehaviour
     public bool potioned;
     public bool swaped;
     bool stage2;
+    bool hintbox3Started;
     bool stage3;
     bool stage4;
     bool stage5;
@@ -75,7 +76,11 @@ public class TutorialMessages : MonoBehaviour
             if(locked == true && stage2 == false) {
                 Marker2.SetActive(false);
                 HintTextTutorialScript.text = "For now you should unlock again.";
-                StartCoroutine("DeactivateHintbox3");     
+                // Started once, on the first frame after lock is first pressed.
+                if(hintbox3Started == false) {
+                    hintbox3Started = true;
+                    StartCoroutine("DeactivateHintbox3");
+                }
             }
             else if(potioned == true && locked && !swaped) {
                 HintTextTutorialScript.text = "put some new potions to your quickslot's, by tabbing them and tabbing again to the correct position.";
@@ -128,8 +133,6 @@ public class TutorialMessages : MonoBehaviour
     }
     IEnumerator DeactivateHintbox3() {
         yield return new WaitForSeconds(5);
-        // The many copies started from Update check stage3 so the tactics hint is not shown again
-        // after the potion hint.
         if(stage3 == false) { 
             stage2 = true;
             Marker3.SetActive(true);
@@ -137,8 +140,7 @@ public class TutorialMessages : MonoBehaviour
             Marker5.SetActive(true);
             HintTextTutorialScript.text = "Use 'Stop attack', 'Stop following' or 'Switch charackter' Buttons, to make tactical positioning."; 
         }
-        // After 25 more seconds the potion hint replaces the tactics hint; every running copy
-        // repeats this step.
+        // After 25 more seconds the potion hint replaces the tactics hint.
         yield return new WaitForSeconds(25);
         stage3 = true;
         HintTextTutorialScript.text = "Use heal potions from the quick action bar to heal the selected char."; 

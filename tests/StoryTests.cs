@@ -88,13 +88,13 @@ public class StoryTests : Play
         Assert.Contains("ui TutorialHintText: Use heal potions from the quick action bar to heal the selected char.", screen);
         Assert.Contains("ui Marker6", screen);
 
-        screen = Do("wait 5", "press quick 1");
+        screen = Do("press quick 1");
         Assert.Contains("ui TutorialHintText: put some new potions to your quickslot's, by tabbing them and tabbing again to the correct position.", screen);
         Assert.All(Enumerable.Range(7, 11), i => Assert.True(Find("Canvas/Marker" + i).activeSelf));
         Assert.DoesNotContain("ui Marker6", screen);
 
-        screen = Do("press inventory", "press slot 6");
+        screen = Do("press inventory", "press slot 6", "wait 10");
         Assert.DoesNotContain("TutorialHintText", screen);
-        Assert.All(Enumerable.Range(6, 12), i => Assert.False(Find("Canvas/Marker" + i).activeSelf));
+        Assert.All(Enumerable.Range(2, 16), i => Assert.False(Find("Canvas/Marker" + i).activeSelf));
     }
 }
