@@ -55,10 +55,7 @@ public class Game
             case "release" when words.Length == 2:
                 return Pointer(words[1], words[0] == "hold");
             case "wait" when numbers.Length == 1 && numbers[0] >= 0:
-                for (int i = 0; i < Math.Round(numbers[0] / FrameTime); i++)
-                {
-                    PlayerLoop.RunFrame(FrameTime);
-                }
+                Wait(numbers[0]);
                 return null;
         }
         return "unknown command '" + string.Join(" ", words) + "': tap X Z, press NAME, hold NAME, release NAME, wait SECONDS, quit";
@@ -76,13 +73,21 @@ public class Game
             return Invariant($"({x}, {z}) is not on the screen");
         }
         Input.SetTouches(new Vector2(point.x, point.y));
-        for (int i = 0; i < Math.Round(TapTime / FrameTime); i++)
-        {
-            PlayerLoop.RunFrame(FrameTime);
-        }
+        Wait(TapTime);
         Input.SetTouches();
         PlayerLoop.RunFrame(FrameTime);
         return null;
+    }
+
+    /// <summary>
+    /// Runs the frames of that many seconds.
+    /// </summary>
+    void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            PlayerLoop.RunFrame(FrameTime);
+        }
     }
 
     /// <summary>
