@@ -27,10 +27,7 @@ public class CombatTests : Play
         Assert.Equal(bear.gameObject, Get<UnitAI>("Carr").attackedEnemy);
 
         bear.enemyHealth = 20;
-        for (int i = 0; i < 25 && !bear.isDeadEnemyHealth; i++)
-        {
-            Do("wait 0.1");
-        }
+        WaitUntil(() => bear.isDeadEnemyHealth, 2.5f);
 
         Assert.True(bear.isDeadEnemyHealth);
         Assert.True(Get<Animation>("Bear").IsPlaying("Arm_bear|dead_1"));
@@ -64,15 +61,9 @@ public class CombatTests : Play
     {
         EnemyAI bear = Get<EnemyAI>("Bear");
         Do("press ignore", "tap 0 18");
-        for (int i = 0; i < 200 && bear.EnemyAttackReady; i++)
-        {
-            Do("wait 0.1");
-        }
+        WaitUntil(() => !bear.EnemyAttackReady, 20);
         CarrsHealth.health = 1;
-        for (int i = 0; i < 50 && !CarrsHealth.isDeadPlayerHealth; i++)
-        {
-            Do("wait 0.1");
-        }
+        WaitUntil(() => CarrsHealth.isDeadPlayerHealth, 5);
         Health[] others = { Get<Health>("Maer/BarCanvas/Bar/HealthBar"), Get<Health>("Sveinn/BarCanvas/Bar/HealthBar"), Get<Health>("Ingvi/BarCanvas/Bar/HealthBar") };
 
         Do("wait 3.7");

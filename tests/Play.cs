@@ -68,6 +68,17 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>
+    /// Lets the game run in steps of 0.1 s until done holds, for at most that many seconds.
+    /// </summary>
+    protected void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 10) && !done(); i++)
+        {
+            Do("wait 0.1");
+        }
+    }
+
+    /// <summary>
     /// Taps the ground a little beyond (x, z), as seen from the hero, so the hero walks over that
     /// point, and waits until it stops.
     /// </summary>
