@@ -37,15 +37,15 @@ public class MouseManager : MonoBehaviour {
             }
                
 
-            // Throws if nothing has been picked yet. Only objects tagged Selectable become
+            // Nothing is picked when the ray hits nothing. Only objects tagged Selectable become
             // selectedObject, so clicking the ground keeps the current hero.
-            if (selectableSelectedObject.tag == "Selectable") {
+            if (selectableSelectedObject != null && selectableSelectedObject.tag == "Selectable") {
                 selectedObject = selectableSelectedObject;
             }
 
             // Any non-Enemy pick is dropped right away, so selectableSelectedObject only stays set
             // for enemies, and for the forced main while selectNew holds.
-            if (selectableSelectedObject.tag == "Enemy") {
+            if (selectableSelectedObject != null && selectableSelectedObject.tag == "Enemy") {
                 selectedEnemy = selectableSelectedObject;
             }
 
