@@ -61,7 +61,7 @@ namespace UnityEngine
             foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
             {
                 float distance = Entry(ray, box.min, box.max);
-                if (distance <= nearest)
+                if (distance < nearest)
                 {
                     nearest = distance;
                     hitInfo.point = ray.origin + ray.direction * distance;
