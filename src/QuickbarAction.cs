@@ -104,6 +104,9 @@ public class QuickbarAction : MonoBehaviour {
     private Item AxeOfDecay;
     private bool AxeOfDecayActive;
     private GameObject FieryAxeOfDecay;
+    private UnitAI AxeOfDecayUnit;
+    private GameObject AxeOfDecayHealth;
+    private GameObject AxeOfDecayFiery;
 
 
 
@@ -225,7 +228,7 @@ public class QuickbarAction : MonoBehaviour {
             // the potion is kept.
             if(accessHealth.maxHealth > accessHealth.health) { 
                 Swirl.SetActive(true);
-                StartCoroutine("StopSwirl");
+                StartCoroutine("StopSwirl", Swirl);
                 accessHealth.health += 350;
 
                 if (isQuickbar1) { 
@@ -243,10 +246,14 @@ public class QuickbarAction : MonoBehaviour {
 
         else if (QuickbarItem == AxeOfDecay) {
             // Each use toggles: on adds 57 to both damage bounds, off takes 57 away, keeping min
-            // and max in step.
+            // and max in step. The hero it is turned on for keeps the bonus, fire and drain until it
+            // is turned off, whichever hero is selected by then.
             if (AxeOfDecayActive == false)
             {
                 AxeOfDecayActive = true;
+                AxeOfDecayUnit = accessUnitAI;
+                AxeOfDecayHealth = HealthObject;
+                AxeOfDecayFiery = FieryAxeOfDecay;
 
                 FieryAxeOfDecay.SetActive(true);
 
@@ -255,15 +262,16 @@ public class QuickbarAction : MonoBehaviour {
             }
             else if (AxeOfDecay) { 
                 AxeOfDecayActive = false;
-                FieryAxeOfDecay.SetActive(false);
+                AxeOfDecayFiery.SetActive(false);
 
-                accessUnitAI.MinAttackDamage -= 57;
-                accessUnitAI.MaxAttackDamage -= 57;
+                AxeOfDecayUnit.MinAttackDamage -= 57;
+                AxeOfDecayUnit.MaxAttackDamage -= 57;
             }
 
           
-            // Starts the drain on both toggles; the coroutine exits when the axe is off, so
-            // turning it off stops the drain within a second.
+            // Ends the running drain, so toggling within a second leaves one; then starts it on both
+            // toggles, and the coroutine exits when the axe is off.
+            StopCoroutine("AxeOfDecayDrainLife");
             StartCoroutine("AxeOfDecayDrainLife");
         }
 
@@ -378,10 +386,10 @@ public class QuickbarAction : MonoBehaviour {
 
     }
 
-    IEnumerator StopSwirl() {
+    IEnumerator StopSwirl(GameObject swirl) {
 
         yield return new WaitForSeconds(3f);
-        Swirl.SetActive(false);
+        swirl.SetActive(false);
     }
 
     IEnumerator AxeOfDecayDrainLife() {
@@ -389,7 +397,7 @@ public class QuickbarAction : MonoBehaviour {
         yield return new WaitForSeconds(1f);
         // Drains 12 health per second while active by rescheduling itself.
         if (AxeOfDecayActive == true){ 
-            accessHealth = HealthObject.GetComponent<Health>();
+            accessHealth = AxeOfDecayHealth.GetComponent<Health>();
             accessHealth.health -= 12f;
             StartCoroutine("AxeOfDecayDrainLife");
         }

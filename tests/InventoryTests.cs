@@ -194,9 +194,10 @@ public class InventoryTests : Play
         Assert.Null(Carrs.items[6]);
         Assert.True(Find("Carr/Swirl").activeSelf);
         Assert.Contains("ui Quick1 [EmptySlot]", screen);
-        Do("wait 2.9");
+        Do("tap 1.5 -1", "wait 2.78");
+        Assert.NotEqual(Find("Carr"), Get<MouseManager>("Carr").selectedObject);
         Assert.True(Find("Carr/Swirl").activeSelf);
-        Do("wait 0.2");
+        Do("wait 0.2", "tap 0 1.5");
         Assert.False(Find("Carr/Swirl").activeSelf);
 
         Do("press stopfollow");
@@ -246,5 +247,13 @@ public class InventoryTests : Play
         float after = health.health;
         Do("wait 3");
         Assert.True(health.health >= after);
+
+        before = health.health;
+        Do("press quick 3", "press quick 3", "press quick 3", "tap 1.5 -1", "wait 3");
+        Health other = Get<Health>(Get<MouseManager>("Carr").selectedObject.name + "/BarCanvas/Bar/HealthBar");
+        Assert.NotEqual(health, other);
+        Assert.Equal(other.maxHealth, other.health);
+        Assert.Equal(28 + 23 + 57, carr.MinAttackDamage);
+        Assert.InRange(before - health.health, 36 - 6, 36);
     }
 }

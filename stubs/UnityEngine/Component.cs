@@ -68,22 +68,31 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs the named method of this script at once up to its first yield; the player loop
-        /// resumes it.
+        /// Runs the named method of this script, with the value as its argument if one is given, at
+        /// once up to its first yield; the player loop resumes it.
         /// </summary>
-        public Coroutine StartCoroutine(string methodName)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var routine = new Coroutine(this, (IEnumerator)method.Invoke(this, null));
+            var routine = new Coroutine(this, (IEnumerator)method.Invoke(this, value == null ? null : new[] { value })) { methodName = methodName };
             PlayerLoop.routines.Add(routine);
             routine.Step();
             return routine;
+        }
+
+        /// <summary>
+        /// Ends every coroutine of this script that was started by that name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            PlayerLoop.routines.FindAll(r => r.owner == this && r.methodName == methodName).ForEach(r => r.done = true);
         }
     }
 
     public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
+        internal string methodName;
         readonly IEnumerator routine;
         internal bool done;
         internal int frame;
