@@ -48,7 +48,9 @@ public class Inventory : MonoBehaviour {
     }
 
     public bool RemoveItem(Item item) {
-        if (items.Remove(item)) {
+        // Empties the item's slot and keeps the list's length, so the other items keep their slots.
+        if (items.Contains(item)) {
+            items[items.IndexOf(item)] = null;
             refreshUI();
             return true;
         }
@@ -58,8 +60,8 @@ public class Inventory : MonoBehaviour {
 
     public bool isFull()
     {
-        // Counts null entries as occupied, so a list padded with nulls reads as full.
-        return items.Count >= itemSlot.Length;
+        // Full when every slot has an entry and none of them is empty.
+        return items.Count >= itemSlot.Length && !items.Contains(null);
     }
 
 }
