@@ -65,9 +65,9 @@ public class ItemSwap : MonoBehaviour {
                 x.SwapCount += 1;
             }
 
-            // Swaps with any slot already flagged that holds an item; an empty target slot is
-            // never swapped into.
-            if (x.selectedSwap && selectedSwap && x.swapObject != null) { 
+            // Swaps with any other slot already flagged that holds an item; an empty target slot
+            // is never swapped into.
+            if (x != this && x.selectedSwap && selectedSwap && x.swapObject != null) { 
                 
                 swapPlaceHolder = x.swapObject;
                 x.swapObject = swapObject;

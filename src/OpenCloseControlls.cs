@@ -160,13 +160,12 @@ public class OpenCloseControlls : MonoBehaviour {
             }
         }
 
-        // Closing or opening any menu cancels pending swap selections. SwapCount reset to 0 means
-        // the next press counts from 1, and the clear at 3 takes one press longer than the usual
-        // reset to 1.
+        // Closing or opening any menu cancels pending swap selections. SwapCount is reset to 1, as
+        // the swap logic resets it, so the clear at 3 comes on the second press.
         ItemSwap[] allItemSwap = FindObjectsOfType<ItemSwap>();
         foreach (ItemSwap x in allItemSwap)
         {
-            x.SwapCount = 0;
+            x.SwapCount = 1;
             x.selectedSwap = false;
         }
 
