@@ -320,7 +320,7 @@ public class EnemyAI : MonoBehaviour
                 noticePlayerRange = 150;
             }
 
-            transform.position = Vector3.MoveTowards(this.transform.position, target.position, attackRunSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(this.transform.position, target.position, speed * Time.deltaTime);
             // Faces the third ancestor of the Health transform, which assumes Health sits three
             // levels below the hero root.
             transform.LookAt(target.parent.parent.parent.position);

@@ -41,7 +41,9 @@ public class CombatTests : Play
         Do("press stopfollow");
         WalkTo("Carr", -11, 8.6f);
         Vector3 villager = Position("Villager");
-        Do("wait 3");
+        Do("wait 1");
+        Assert.InRange(Flat(Position("Villager"), villager), 1.4f, 1.5f);
+        Do("wait 2");
 
         Assert.True(Flat(Position("Villager"), Position("Carr")) < Flat(villager, Position("Carr")) - 1);
         Do("wait 4");
@@ -116,7 +118,7 @@ public class CombatTests : Play
         WalkTo("Carr", 10, 14);
         WalkTo("Carr", 19, 28);
         warchief.enemyHealth = 3500;
-        Do("wait 4");
+        WaitUntil(() => CarrsHealth.health < 1100, 4);
 
         Assert.True(CarrsHealth.health < 1100);
         Assert.InRange(warchief.enemyHealth - 3500, 63, 63 + 5);
