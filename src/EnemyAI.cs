@@ -431,10 +431,9 @@ public class EnemyAI : MonoBehaviour
     IEnumerator EnergyRegeneration()
     {
         yield return new WaitForSeconds(1f / 32);
-        // Ticks every 1/32 s adding 1/(attackSpeed*20); with attackSpeed 4 that is 0.0125 per
-        // tick, about 0.4 per second, so the bar fills in about 2.5 s, before the 4 s cooldown
-        // ends. fillAmount is clamped to 1 by Image.
-        AttackCD.fillAmount += 1 / attackSpeed / 20;
+        // Ticks every 1/32 s adding 1/(attackSpeed*32), so the bar fills in attackSpeed seconds,
+        // as the cooldown ends. fillAmount is clamped to 1 by Image.
+        AttackCD.fillAmount += 1 / attackSpeed / 32;
        
         StartCoroutine("EnergyRegeneration");
     }

@@ -181,8 +181,8 @@ public class FriendlyNPC_AI : MonoBehaviour
     IEnumerator EnergyRegeneration()
     {
         yield return new WaitForSeconds(1f / 32);
-        // Adds 1/(4*20) = 0.0125 every 1/32 s, filling the bar in about 2.5 s.
-        AttackCD.fillAmount += 1 / attackSpeed / 20;
+        // Adds 1/(4*32) every 1/32 s, filling the bar in the 4 s of the cooldown.
+        AttackCD.fillAmount += 1 / attackSpeed / 32;
 
         StartCoroutine("EnergyRegeneration");
     }
