@@ -132,21 +132,33 @@ public class SwitchCharButton : MonoBehaviour
 
     void voidToFollowNewMain()
     {
-        // Clearing movingElseWhere on all four heroes lets the followers resume following the new
-        // leader.
+        // Clearing movingElseWhere on the heroes still there lets the followers resume following
+        // the new leader; a missing hero is skipped, as chooseCurrentMain skips it.
         if(newMainSelected == true)
         {
-            accessFollowMain = Brown.GetComponent<FollowMain>();
-            accessFollowMain.movingElseWhere = false;
+            if(Brown != null)
+            {
+                accessFollowMain = Brown.GetComponent<FollowMain>();
+                accessFollowMain.movingElseWhere = false;
+            }
 
-            accessFollowMain = Dark.GetComponent<FollowMain>();
-            accessFollowMain.movingElseWhere = false;
+            if(Dark != null)
+            {
+                accessFollowMain = Dark.GetComponent<FollowMain>();
+                accessFollowMain.movingElseWhere = false;
+            }
 
-            accessFollowMain = Woman.GetComponent<FollowMain>();
-            accessFollowMain.movingElseWhere = false;
+            if(Woman != null)
+            {
+                accessFollowMain = Woman.GetComponent<FollowMain>();
+                accessFollowMain.movingElseWhere = false;
+            }
 
-            accessFollowMain = Bright.GetComponent<FollowMain>();
-            accessFollowMain.movingElseWhere = false;
+            if(Bright != null)
+            {
+                accessFollowMain = Bright.GetComponent<FollowMain>();
+                accessFollowMain.movingElseWhere = false;
+            }
 
             UnitAI[] allUnits = FindObjectsOfType<UnitAI>();
             foreach(UnitAI x in allUnits)
