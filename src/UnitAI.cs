@@ -234,7 +234,7 @@ public class UnitAI : MonoBehaviour
 
         // A random dwell time between 25.5 and 27 s, chosen once per unit, so that NPCs do not
         // pause in lockstep.
-        startWaitTime = UnityEngine.Random.Range(25.5f, 27f);
+        startWaitTime = Random.Range(25.5f, 27f);
     }
     //-------------------------------
     void Awake()
@@ -1145,12 +1145,12 @@ public class UnitAI : MonoBehaviour
     {
         // The int overload excludes 20, so the wait is 8 to 19 s. Idles play only while the unit
         // is free to chase, that is, not mid-attack.
-        yield return new WaitForSeconds((float)Random.Range(8, 20));
+        yield return new WaitForSeconds(Random.Range(8, 20));
         if (isChasing)
         {
             IdleNumber = Random.Range(1, 4);
             anim.SetFloat("RndIdle", IdleNumber);
-            yield return new WaitForSeconds(2.00f);
+            yield return new WaitForSeconds(2f);
             anim.SetFloat("RndIdle", 0);
         }
         StartCoroutine("RandomIdles");
