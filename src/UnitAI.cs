@@ -135,7 +135,7 @@ public class UnitAI : MonoBehaviour
 
     [Header("Combat and Health")]
     public GameObject attackedEnemy;
-    EnemyHealth accessBearHealth;
+    EnemyHealth accessEnemyHealth;
     EnemyAI accessEnemyAI;
 
     int attackDamage;
@@ -423,9 +423,9 @@ public class UnitAI : MonoBehaviour
         // Runs every frame. Any selected ItemSwap replaces the hero panel with item text. The else
         // branch sets defaultText back on for each unselected swap, so with several swaps the last
         // one iterated decides.
-        ItemSwap[] selectedSwap = FindObjectsOfType<ItemSwap>();
+        ItemSwap[] allItemSwap = FindObjectsOfType<ItemSwap>();
 
-        foreach (ItemSwap item in selectedSwap)
+        foreach (ItemSwap item in allItemSwap)
         {
             if (item.selectedSwap)
             {
@@ -900,7 +900,7 @@ public class UnitAI : MonoBehaviour
 
                         attackedEnemy = currentUnit.gameObject;
 
-                        accessBearHealth = attackedEnemy.GetComponent<EnemyHealth>();
+                        accessEnemyHealth = attackedEnemy.GetComponent<EnemyHealth>();
                         // The EnemyAI is looked up on a parent, because EnemyHealth sits on a
                         // child object of the enemy.
                         accessEnemyAI = attackedEnemy.GetComponentInParent<EnemyAI>();               
@@ -993,11 +993,11 @@ public class UnitAI : MonoBehaviour
 
                 // Death is checked every frame in range, not only when a hit lands. The flag is
                 // set so FindClosestEnemy skips this enemy from the next frame on.
-                if (accessBearHealth.enemyHealth <= 0)
+                if (accessEnemyHealth.enemyHealth <= 0)
                 {
                     accessEnemyAI.enemyDie();
 
-                    accessBearHealth.isDeadEnemyHealth = true;
+                    accessEnemyHealth.isDeadEnemyHealth = true;
                     isChasing = true;
                     UnitAttackReady = true;
                     if (!isNPC)
@@ -1084,7 +1084,7 @@ public class UnitAI : MonoBehaviour
         yield return new WaitForSeconds(1.1f);
         if (AtkAnimHandler == true)
         {
-            accessBearHealth.enemyHealth -= attackDamage;
+            accessEnemyHealth.enemyHealth -= attackDamage;
             AtkAnimHandler = false;
             AttackCD.fillAmount = 0;
 
