@@ -523,7 +523,7 @@ public class UnitAI : MonoBehaviour
                     NameText.text = "Romans Amulet";
 
                     StatsText.text = "\n" + "\n" + "Healthbonus: " + RomansAmuletDef +
-                                     "\n" + "Regenerationbonus: 1";
+                                     "\n" + "Regenerationbonus: " + RomansAmuletregen;
                 }
 
                 if (item.swapObject == AxeOfDecay)
