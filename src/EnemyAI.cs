@@ -174,10 +174,10 @@ public class EnemyAI : MonoBehaviour
         if (Humanoid)
         {
             // Integer Random.Range(0, 5) yields 0 to 4, one value per death animation index.
-            int i = Random.Range(0, 5);
+            int rndDeathAnim = Random.Range(0, 5);
             animEnemy.SetBool("HasDied", true);
             animEnemy.SetFloat("RndAttack", 0);
-            animEnemy.SetInteger("RandDeath", i);
+            animEnemy.SetInteger("RandDeath", rndDeathAnim);
         }
         else if (BearBody)
         {
@@ -347,7 +347,7 @@ public class EnemyAI : MonoBehaviour
                 transform.LookAt(target.parent.parent.parent.position);
                 // Integer Random.Range excludes the max, so damage is MinAttackDamage to
                 // MaxAttackDamage - 1, e.g. 22 to 29 by default.
-                attackDamage = (Random.Range(MinAttackDamage, MaxAttackDamage));
+                attackDamage = Random.Range(MinAttackDamage, MaxAttackDamage);
                 accessHealth.health -= attackDamage;
                 EnemyAttackReady = false;
                 StartCoroutine("Attack");

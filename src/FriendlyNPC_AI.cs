@@ -123,7 +123,7 @@ public class FriendlyNPC_AI : MonoBehaviour
             {
                 transform.LookAt(target.parent.parent.parent.position);
                 // Damage is 22 to 29, since the integer upper bound is excluded.
-                attackDamage = (Random.Range(MinAttackDamage, MaxAttackDamage));
+                attackDamage = Random.Range(MinAttackDamage, MaxAttackDamage);
                 accessHealth.health -= attackDamage;
                 NPCAttackReady = false;
                 StartCoroutine("Attack");
