@@ -100,7 +100,7 @@ public class InstantiateItem : MonoBehaviour {
         // One random offset is shared by all drops in this call, so several items dropped together
         // land on the same spot, 0.5 to 1.5 units along x and 0.2 to 1.5 along z.
         float spawnRangeX = Random.Range(0.5f, 1.5f);
-        float spawnRangeY = Random.Range(0.2f, 1.5f);
+        float spawnRangeZ = Random.Range(0.2f, 1.5f);
 
         ItemSwap[] allItemSwap = FindObjectsOfType<ItemSwap>();
         foreach (ItemSwap x in allItemSwap) {
@@ -115,7 +115,7 @@ public class InstantiateItem : MonoBehaviour {
 
                 // Y is forced to 0, so the pickup is placed at ground height whatever the height
                 // of TransformPos.
-                whereToSpawn = new Vector3(TransformPos.transform.position.x + spawnRangeX, 0, TransformPos.transform.position.z + spawnRangeY);
+                whereToSpawn = new Vector3(TransformPos.transform.position.x + spawnRangeX, 0, TransformPos.transform.position.z + spawnRangeZ);
 
                 Instantiate(ItemInstantiate, whereToSpawn, Quaternion.identity);
 
