@@ -40,9 +40,9 @@ public class DialogueFirstUndead : MonoBehaviour
         if(DialogueDone == false) {
             // Every character collider is searched each frame until the dialogue is marked done,
             // so any character can start a scene.
-            CharCollider[] dialogues = FindObjectsOfType<CharCollider>();
-            foreach(CharCollider Scenes in dialogues) {
-                if(Scenes.Scene1 == true && Scene1Played == false) {
+            CharCollider[] allCharColliders = FindObjectsOfType<CharCollider>();
+            foreach(CharCollider charCollider in allCharColliders) {
+                if(charCollider.Scene1 == true && Scene1Played == false) {
                     StartCoroutine("Scene1Texts");
                     // The played flags are set right after starting each coroutine, so each scene
                     // runs only once even if several characters have the flag.
@@ -50,7 +50,7 @@ public class DialogueFirstUndead : MonoBehaviour
                 }
         
                 //scene2 text
-                if(Scenes.Scene2 == true && Scene2Played == false) {
+                if(charCollider.Scene2 == true && Scene2Played == false) {
                     StartCoroutine("Scene2Texts");
                     Scene2Played= true;
                 }
