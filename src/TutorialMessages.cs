@@ -159,8 +159,7 @@ public class TutorialMessages : MonoBehaviour
 
         // The hint box image is enabled from code, so it can stay disabled in the scene until this
         // point.
-        Image EnableHint = HintBoxTutorialScript.GetComponent<Image>();
-        EnableHint.enabled = true;
+        HintBoxTutorialScript.GetComponent<Image>().enabled = true;
         HintBoxTutorialScriptText.SetActive(true);
         HintTextTutorialScript.text = "Tab marked character and tab again somewhere on the ground to move.";
         Marker.SetActive(true);
