@@ -23,7 +23,7 @@ public class PlayerFollow : MonoBehaviour
     private CameraRotate accessRotationLeft;
     private CameraRotate accessRotationRight;
     private CameraRotate accessRotationUp;
-    private CameraRotate accessRotatationDown;
+    private CameraRotate accessRotationDown;
     public GameObject rotationObjectRight;
     public GameObject rotationObjectLeft;
     public GameObject rotationObjectUp;
@@ -36,7 +36,7 @@ public class PlayerFollow : MonoBehaviour
         accessRotationRight = rotationObjectRight.GetComponent<CameraRotate>();
         accessRotationLeft = rotationObjectLeft.GetComponent<CameraRotate>();
         accessSwitchCharButton = SwitchCharObject.GetComponent<SwitchCharButton>();
-        accessRotatationDown = rotationObjectDown.GetComponent<CameraRotate>();
+        accessRotationDown = rotationObjectDown.GetComponent<CameraRotate>();
         accessRotationUp = rotationObjectUp.GetComponent<CameraRotate>();
     }
 
@@ -69,7 +69,7 @@ public class PlayerFollow : MonoBehaviour
             transform.LookAt(PlayerTransform);
         }
 
-        if(accessRotatationDown.rotateDown == true) {
+        if(accessRotationDown.rotateDown == true) {
             var camTurnAngle = Quaternion.AngleAxis(1.5f *RotationsSpeed, Vector3.left);
             _cameraOffset = camTurnAngle * _cameraOffset;
             transform.LookAt(PlayerTransform);
