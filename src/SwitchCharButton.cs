@@ -119,10 +119,10 @@ public class SwitchCharButton : MonoBehaviour
         
         StartCoroutine("StopMove");
         MouseManager[] allMouseManager = FindObjectsOfType<MouseManager>();
-        foreach(MouseManager accessMouseManager in allMouseManager)
+        foreach(MouseManager mouseManager in allMouseManager)
         {
             // Every mouse manager is told to retarget to the leader.
-            accessMouseManager.setTargetMain();
+            mouseManager.setTargetMain();
         }
         voidToFollowNewMain();
     }
