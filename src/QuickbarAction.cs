@@ -105,8 +105,8 @@ public class QuickbarAction : MonoBehaviour {
     private bool AxeOfDecayActive;
     private GameObject FieryAxeOfDecay;
     private UnitAI AxeOfDecayUnit;
-    private GameObject AxeOfDecayHealth;
-    private GameObject AxeOfDecayFiery;
+    private GameObject AxeOfDecayUnitHealth;
+    private GameObject AxeOfDecayUnitFiery;
 
 
 
@@ -252,8 +252,8 @@ public class QuickbarAction : MonoBehaviour {
             {
                 AxeOfDecayActive = true;
                 AxeOfDecayUnit = accessUnitAI;
-                AxeOfDecayHealth = HealthObject;
-                AxeOfDecayFiery = FieryAxeOfDecay;
+                AxeOfDecayUnitHealth = HealthObject;
+                AxeOfDecayUnitFiery = FieryAxeOfDecay;
 
                 FieryAxeOfDecay.SetActive(true);
 
@@ -262,7 +262,7 @@ public class QuickbarAction : MonoBehaviour {
             }
             else if (AxeOfDecay) { 
                 AxeOfDecayActive = false;
-                AxeOfDecayFiery.SetActive(false);
+                AxeOfDecayUnitFiery.SetActive(false);
 
                 AxeOfDecayUnit.MinAttackDamage -= 57;
                 AxeOfDecayUnit.MaxAttackDamage -= 57;
@@ -397,7 +397,7 @@ public class QuickbarAction : MonoBehaviour {
         yield return new WaitForSeconds(1f);
         // Drains 12 health per second while active by rescheduling itself.
         if (AxeOfDecayActive == true){ 
-            accessHealth = AxeOfDecayHealth.GetComponent<Health>();
+            accessHealth = AxeOfDecayUnitHealth.GetComponent<Health>();
             accessHealth.health -= 12f;
             StartCoroutine("AxeOfDecayDrainLife");
         }
